@@ -380,8 +380,8 @@ namespace MailMigrationWizard
 
         #region Control Actions
         /// <summary>
-        /// Answering No on the first step cancels the close. On any other step, answering No puts
-        /// the first step back but does not cancel the close. Answering Yes deletes the Temp folder
+        /// Answering No cancels the close; on any other step than the first it also puts the first
+        /// step back. Answering Yes deletes the Temp folder
         /// beside the executable, recursively, then ends this process by name.
         /// </summary>
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -395,11 +395,8 @@ namespace MailMigrationWizard
                         panel_Main.Controls.Clear();
                         panel_Main.Controls.Add(m_objFirstStepUsrCntrl);
                     }
-                    else
-                    {
-                        e.Cancel = true;
-                        return;
-                    }
+                    e.Cancel = true;
+                    return;
                 }
                 else
                 {
@@ -516,10 +513,9 @@ namespace MailMigrationWizard
         {
             try
             {
-                // Unlike LaunchApplication, this uses the one-argument constructor, so
-                // m_IsDemoVersion is not passed in. Each click builds a fresh first step, dropping
-                // any state of the old one.
-                m_objFirstStepUsrCntrl = new UserControls.FirstStepUsrCntrl(this);
+                // Like LaunchApplication, this passes m_IsDemoVersion in. Each click builds a
+                // fresh first step, dropping any state of the old one.
+                m_objFirstStepUsrCntrl = new UserControls.FirstStepUsrCntrl(this, m_IsDemoVersion);
 
                 m_objFirstStepUsrCntrl.Dock = DockStyle.Fill;
                 panel_Main.Controls.Clear();
