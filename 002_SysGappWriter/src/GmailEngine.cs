@@ -68,6 +68,7 @@ namespace SysGappWriter
         private bool isDomain = false;
         private string m_domainUser = null;
         X509Certificate2 certificate = null;
+        private static readonly GoogleApiRootHttpClientFactory m_objHttpFactory = new GoogleApiRootHttpClientFactory();
         #endregion
         #region Constructor
         public GmailEngine()
@@ -126,6 +127,7 @@ namespace SysGappWriter
 
 
                         obj_addedCal = null;
+                        m_MailService = null;
 
                         if (m_backgroundWorker != null && m_backgroundWorker.IsBusy)
                         {
@@ -158,7 +160,7 @@ namespace SysGappWriter
                         m_objLogFile.LogError("GmailEngine", "validateUser", ex.StackTrace);
                         return false;
                     }
-                    return true;
+                    return m_MailService != null;
                 }
                 else
                     return true;
@@ -233,12 +235,13 @@ namespace SysGappWriter
 
                 var fileDataStore = new FileDataStore(FilePath, true);
 
-                credential = GoogleWebAuthorizationBroker.AuthorizeAsync(clientSecrets, SCOPES, p_objCreateParam.AdminId, CancellationToken.None, fileDataStore).Result;
+                credential = GoogleWebAuthorizationBroker.AuthorizeAsync(new Google.Apis.Auth.OAuth2.Flows.GoogleAuthorizationCodeFlow.Initializer { ClientSecrets = clientSecrets, HttpClientFactory = m_objHttpFactory }, SCOPES, p_objCreateParam.AdminId, CancellationToken.None, fileDataStore).Result;
 
 
                 var service = new BaseClientService.Initializer()
                 {
                     HttpClientInitializer = credential,
+                    HttpClientFactory = m_objHttpFactory,
                     ApplicationName = ""
                 };
 
@@ -294,6 +297,7 @@ namespace SysGappWriter
                     m_credential = new ServiceAccountCredential(new ServiceAccountCredential
                         .Initializer("YOUR_SERVICE_ACCOUNT@your-project.iam.gserviceaccount.com")
                     {
+                        HttpClientFactory = m_objHttpFactory,
                         User = p_objUser.UserId,
                         Scopes = new[]
                         {
@@ -323,7 +327,7 @@ namespace SysGappWriter
                     };
 
 
-                    m_credential = GoogleWebAuthorizationBroker.AuthorizeAsync(clientSecrets, m_Scopes, p_objUser.UserId, CancellationToken.None, new FileDataStore(FilePath, true)).Result;
+                    m_credential = GoogleWebAuthorizationBroker.AuthorizeAsync(new Google.Apis.Auth.OAuth2.Flows.GoogleAuthorizationCodeFlow.Initializer { ClientSecrets = clientSecrets, HttpClientFactory = m_objHttpFactory }, m_Scopes, p_objUser.UserId, CancellationToken.None, new FileDataStore(FilePath, true)).Result;
                     if (m_credential != null)
                     {
                         bool returnResult = ((UserCredential)m_credential).RefreshTokenAsync(CancellationToken.None).Result;
@@ -337,6 +341,7 @@ namespace SysGappWriter
                     {
                         m_MailService = new Google.Apis.Gmail.v1.GmailService(new BaseClientService.Initializer
                         {
+                            HttpClientFactory = m_objHttpFactory,
                             ApplicationName = "PrinoVex Google Writer",
                             HttpClientInitializer = (ServiceAccountCredential)m_credential
                         });
@@ -347,6 +352,7 @@ namespace SysGappWriter
                 {
                     m_MailService = new Google.Apis.Gmail.v1.GmailService(new BaseClientService.Initializer
                     {
+                        HttpClientFactory = m_objHttpFactory,
                         HttpClientInitializer = (UserCredential)m_credential,
                         ApplicationName = "PrinoVex Google Writer"
                     });
@@ -405,6 +411,7 @@ namespace SysGappWriter
             else
             {
                 e_InternateConnectionFail += new NetworkConnectionFail(GmailEngine_e_InternateConnectionFail);
+                e_InternateConnectionFail();
             }
             return BRes;
         }
@@ -413,6 +420,7 @@ namespace SysGappWriter
         /// </summary>
         private void GmailEngine_e_InternateConnectionFail()
         {
+            m_objLogFile.LogError("GmailEngine", "e_InternateConnectionFail", "No internet connection available.");
         }
         public bool AddFolder(Folder p_objFolder)
         {
@@ -546,6 +554,7 @@ namespace SysGappWriter
             else
             {
                 e_InternateConnectionFail += new NetworkConnectionFail(GmailEngine_e_InternateConnectionFail);
+                e_InternateConnectionFail();
             }
             return BRes;
         }
@@ -561,6 +570,7 @@ namespace SysGappWriter
                 m_credential = new ServiceAccountCredential(new ServiceAccountCredential
                     .Initializer("YOUR_SERVICE_ACCOUNT@your-project.iam.gserviceaccount.com")
                 {
+                    HttpClientFactory = m_objHttpFactory,
                     Scopes = new[]
                         {
                             "https://www.google.com/m8/feeds/"
@@ -665,6 +675,7 @@ namespace SysGappWriter
                             {
                                 m_CalService = new Google.Apis.Calendar.v3.CalendarService(new BaseClientService.Initializer
                                 {
+                                    HttpClientFactory = m_objHttpFactory,
                                     HttpClientInitializer = (ServiceAccountCredential)m_credential,
                                     ApplicationName = "PrinoVex Google Writer"
                                 });
@@ -674,6 +685,7 @@ namespace SysGappWriter
                             {
                                 m_CalService = new Google.Apis.Calendar.v3.CalendarService(new BaseClientService.Initializer
                                 {
+                                    HttpClientFactory = m_objHttpFactory,
                                     HttpClientInitializer = (UserCredential)m_credential,
                                     ApplicationName = "PrinoVex Google Writer"
                                 });
@@ -691,6 +703,7 @@ namespace SysGappWriter
                                 {
                                     m_MailService = new Google.Apis.Gmail.v1.GmailService(new BaseClientService.Initializer
                                     {
+                                        HttpClientFactory = m_objHttpFactory,
                                         ApplicationName = "PrinoVex Google Writer",
                                         HttpClientInitializer = (ServiceAccountCredential)m_credential
                                     });
@@ -701,6 +714,7 @@ namespace SysGappWriter
                             {
                                 m_MailService = new Google.Apis.Gmail.v1.GmailService(new BaseClientService.Initializer
                                 {
+                                    HttpClientFactory = m_objHttpFactory,
                                     ApplicationName = "PrinoVex Google Writer",
                                     HttpClientInitializer = (UserCredential)m_credential
                                 });
@@ -732,6 +746,7 @@ namespace SysGappWriter
                 {
                     m_DriveSer = new Google.Apis.Drive.v3.DriveService(new BaseClientService.Initializer
                     {
+                        HttpClientFactory = m_objHttpFactory,
                         HttpClientInitializer = (ServiceAccountCredential)m_credential,
                         ApplicationName = "PrinoVex Google Writer"
                     });
@@ -740,6 +755,7 @@ namespace SysGappWriter
                 {
                     m_DriveSer = new Google.Apis.Drive.v3.DriveService(new BaseClientService.Initializer
                     {
+                        HttpClientFactory = m_objHttpFactory,
                         HttpClientInitializer = (UserCredential)m_credential,
                         ApplicationName = "PrinoVex Google Writer"
                     });
@@ -876,7 +892,7 @@ namespace SysGappWriter
             return lblId;
         }
         /// <summary>
-        /// Hook for additional item processing; does nothing
+        /// Writes the mail's EML to f_InfoObj.EmlPath; f_itemCreated tells whether it did
         /// </summary>
         /// <param name="f_itemCreated"></param>
         /// <param name="FolderPath"></param>
@@ -884,6 +900,7 @@ namespace SysGappWriter
         /// <param name="f_InfoObj"></param>
         private void Add(ref bool f_itemCreated, ref string FolderPath, GenericMessageItem f_messageItem, ref ItemInfo f_InfoObj)
         {
+            f_itemCreated = saveEmailToEML((Mail)f_messageItem, f_InfoObj.EmlPath);
         }
         /// <summary>
         /// Save entire folder with attachments to Google Drive
@@ -2101,6 +2118,7 @@ namespace SysGappWriter
                 {
                     m_V2DriveService = new Google.Apis.Drive.v2.DriveService(new BaseClientService.Initializer
                     {
+                        HttpClientFactory = m_objHttpFactory,
                         HttpClientInitializer = (ServiceAccountCredential)m_credential,
                         ApplicationName = "PrinoVex Google Writer"
                     });
@@ -2109,6 +2127,7 @@ namespace SysGappWriter
                 {
                     m_V2DriveService = new Google.Apis.Drive.v2.DriveService(new BaseClientService.Initializer
                     {
+                        HttpClientFactory = m_objHttpFactory,
                         HttpClientInitializer = (UserCredential)m_credential,
                         ApplicationName = "PrinoVex Google Writer"
                     });

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace TORTEZA.SysMessagingItems
 {
@@ -11,11 +12,19 @@ namespace TORTEZA.SysMessagingItems
     }
 
     /// <summary>
-    /// How an appointment repeats.
+    /// How an appointment repeats: every Interval days, weeks, months or years, on DaysOfWeek
+    /// (weekly), on DayOfMonth (monthly, yearly) of MonthOfYear (yearly), Occurrences times or
+    /// until PatternEndDate, or without end when neither is set.
     /// </summary>
     public class RecurrenceInfo
     {
         public RecType RecurrencePattern { get; set; }
+        public int Interval { get; set; }
+        public List<DayOfWeek> DaysOfWeek { get; set; } = new List<DayOfWeek>();
+        public int DayOfMonth { get; set; }
+        public int MonthOfYear { get; set; }
+        public int Occurrences { get; set; }
+        public DateTime? PatternEndDate { get; set; }
     }
 
     public class AppointmentItem : GenericMessageItem

@@ -1,3 +1,5 @@
+using System;
+
 namespace TORTEZA.SysMessagingItems
 {
     /// <summary>
@@ -8,6 +10,8 @@ namespace TORTEZA.SysMessagingItems
         public string m_strEMLFilePath;
         public string m_strFolderPath;
         public string Parent { get; set; }
+        public string From { get; set; }
+        public DateTime ReceivedTime { get; set; }
 
         public Mail()
         {
