@@ -397,6 +397,8 @@ namespace SysGappWriter
 
                     if (BRes)
                     {
+                        if (m_MailService == null)
+                            createService(p_objParams);
                         AddEMLToGapps(fileEMLPath, EMLParent);
                     }
                 }
