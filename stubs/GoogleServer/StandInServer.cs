@@ -1,6 +1,6 @@
 // Stand-in for Google's servers, for runs and tests on this machine: the sign-in token endpoint,
-// Admin Directory users, and Gmail labels and messages, on Google's own paths below one loopback
-// root. Each answer comes from what it was sent and has stored; each item it stores is written
+// Admin Directory users, Gmail labels and messages, Calendar calendars and events, and Drive
+// files (v3 create and resumable upload, v2 get), on Google's own paths below one loopback root. Each answer comes from what it was sent and has stored; each item it stores is written
 // as one file under the data folder, so a person can see what arrived.
 using System;
 using System.Collections.Generic;
@@ -25,7 +25,12 @@ namespace GoogleServer
         private readonly Dictionary<string, string> m_dicRefreshTokens = new Dictionary<string, string>();
         private readonly Dictionary<string, string> m_dicAccessTokens = new Dictionary<string, string>();
         private readonly Dictionary<string, List<JObject>> m_dicLabels = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, JObject> m_dicCalendars = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, JObject> m_dicFiles = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, JObject> m_dicUploads = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, MemoryStream> m_dicUploadData = new Dictionary<string, MemoryStream>();
         private readonly List<Route> m_lstRoutes = new List<Route>();
+        private readonly string m_strRoot;
         private int m_iNextId;
 
         private delegate JToken Handler(Call p_objCall);
@@ -50,6 +55,8 @@ namespace GoogleServer
             public string BodyText { get { return Encoding.UTF8.GetString(Body); } }
             public JObject Json { get { return JObject.Parse(BodyText); } }
             public string this[string p_strName] { get { return Uri.UnescapeDataString(Path.Groups[p_strName].Value); } }
+            public int Status = 200;
+            public readonly Dictionary<string, string> Headers = new Dictionary<string, string>();
         }
 
         private class Failure : Exception
@@ -71,6 +78,7 @@ namespace GoogleServer
         public StandInServer(string p_strRoot, IEnumerable<string> p_lstUsers, string p_strDataFolder)
         {
             m_objListener.Prefixes.Add(p_strRoot);
+            m_strRoot = p_strRoot;
             m_strBasePath = new Uri(p_strRoot).AbsolutePath;
             m_strData = p_strDataFolder;
             m_setUsers = new HashSet<string>(p_lstUsers.Select(u => u.Trim()).Where(u => u.Length > 0), StringComparer.OrdinalIgnoreCase);
@@ -84,6 +92,13 @@ namespace GoogleServer
             Add("POST", "gmail/v1/users/(?<me>[^/]+)/labels", CreateLabel);
             Add("GET", "gmail/v1/users/(?<me>[^/]+)/labels/(?<id>[^/]+)", c => FindLabel(c.User, c["id"]));
             Add("POST", "gmail/v1/users/(?<me>[^/]+)/messages", InsertMessage);
+            Add("POST", "calendar/v3/calendars", InsertCalendar);
+            Add("GET", "calendar/v3/calendars/(?<cal>[^/]+)", c => FindCalendar(c.User, c["cal"]));
+            Add("POST", "calendar/v3/calendars/(?<cal>[^/]+)/events", InsertEvent);
+            Add("POST", "drive/v3/files", c => CreateFile(c.User, c.Json, null));
+            Add("POST", "upload/drive/v3/files", StartUpload);
+            Add("PUT", "upload/drive/v3/files", ContinueUpload);
+            Add("GET", "drive/v2/files/(?<id>[^/]+)", GetFileV2);
         }
 
         /// <summary>
@@ -122,11 +137,15 @@ namespace GoogleServer
         private void Serve(HttpListenerContext p_objContext)
         {
             HttpListenerRequest objRequest = p_objContext.Request;
-            int iStatus = 200;
+            Call objCall = new Call { Request = objRequest };
+            int iStatus;
             JToken objAnswer;
             try
             {
-                objAnswer = Dispatch(objRequest);
+                objAnswer = Dispatch(objCall);
+                iStatus = objCall.Status;
+                foreach (KeyValuePair<string, string> objHeader in objCall.Headers)
+                    p_objContext.Response.AddHeader(objHeader.Key, objHeader.Value);
             }
             catch (Failure ex)
             {
@@ -147,29 +166,30 @@ namespace GoogleServer
             p_objContext.Response.Close();
         }
 
-        private JToken Dispatch(HttpListenerRequest p_objRequest)
+        private JToken Dispatch(Call p_objCall)
         {
-            string strPath = p_objRequest.Url.AbsolutePath.Substring(m_strBasePath.Length);
+            HttpListenerRequest objRequest = p_objCall.Request;
+            string strPath = objRequest.Url.AbsolutePath.Substring(m_strBasePath.Length);
             foreach (Route objRoute in m_lstRoutes)
             {
                 Match objMatch = objRoute.Path.Match(strPath);
-                if (objRoute.Method != p_objRequest.HttpMethod || !objMatch.Success)
+                if (objRoute.Method != objRequest.HttpMethod || !objMatch.Success)
                     continue;
-                Call objCall = new Call { Path = objMatch, Request = p_objRequest };
+                p_objCall.Path = objMatch;
                 using (MemoryStream objBody = new MemoryStream())
                 {
-                    Stream objInput = p_objRequest.InputStream;
-                    if (p_objRequest.Headers["Content-Encoding"] == "gzip")
+                    Stream objInput = objRequest.InputStream;
+                    if (objRequest.Headers["Content-Encoding"] == "gzip")
                         objInput = new GZipStream(objInput, CompressionMode.Decompress);
                     objInput.CopyTo(objBody);
-                    objCall.Body = objBody.ToArray();
+                    p_objCall.Body = objBody.ToArray();
                 }
                 if (!objRoute.Open)
-                    objCall.User = SignedInUser(objCall);
+                    p_objCall.User = SignedInUser(p_objCall);
                 lock (m_objLock)
-                    return objRoute.Handle(objCall);
+                    return objRoute.Handle(p_objCall);
             }
-            throw new Failure(404, "Not Found: " + p_objRequest.HttpMethod + " " + strPath);
+            throw new Failure(404, "Not Found: " + objRequest.HttpMethod + " " + strPath);
         }
 
         /// <summary>
@@ -327,6 +347,145 @@ namespace GoogleServer
             foreach (JObject objLabel in lstLabels.DefaultIfEmpty(new JObject { ["name"] = "(no label)" }))
                 Store(p_objCall.User, Path.Combine("gmail", "mail", ((string)objLabel["name"]).Replace('/', Path.DirectorySeparatorChar), strId + ".eml"), arrRaw);
             return new JObject { ["id"] = strId, ["threadId"] = strId, ["labelIds"] = new JArray(lstLabels.Select(l => l["id"])), ["internalDateSource"] = p_objCall.Request.QueryString["internalDateSource"] };
+        }
+        #endregion
+
+        #region Calendar
+        private JToken InsertCalendar(Call p_objCall)
+        {
+            JObject objCalendar = p_objCall.Json;
+            objCalendar["id"] = NewId("cal-") + "@group.calendar.google.com";
+            m_dicCalendars[p_objCall.User + "/" + objCalendar["id"]] = objCalendar;
+            Store(p_objCall.User, Path.Combine("calendar", objCalendar["id"] + ".json"), objCalendar);
+            return objCalendar;
+        }
+
+        private JObject FindCalendar(string p_strUser, string p_strId)
+        {
+            JObject objCalendar;
+            if (!m_dicCalendars.TryGetValue(p_strUser + "/" + p_strId, out objCalendar))
+                throw new Failure(404, "Not Found");
+            return objCalendar;
+        }
+
+        /// <summary>
+        /// Stores the event in its calendar; as Google does, it keeps attachments only when the
+        /// call says it supports them.
+        /// </summary>
+        private JToken InsertEvent(Call p_objCall)
+        {
+            string strCalendar = (string)FindCalendar(p_objCall.User, p_objCall["cal"])["id"];
+            JObject objEvent = p_objCall.Json;
+            objEvent["id"] = NewId("evt-");
+            if (p_objCall.Request.QueryString["supportsAttachments"] != "true")
+                objEvent.Remove("attachments");
+            Store(p_objCall.User, Path.Combine("calendar", strCalendar, objEvent["id"] + ".json"), objEvent);
+            return objEvent;
+        }
+        #endregion
+
+        #region Drive
+        private JObject FindFile(string p_strUser, string p_strId)
+        {
+            JObject objFile;
+            if (!m_dicFiles.TryGetValue(p_strId, out objFile) || (string)objFile["owner"] != p_strUser)
+                throw new Failure(404, "File not found: " + p_strId);
+            return objFile;
+        }
+
+        /// <summary>
+        /// Where a file or folder lies under the user's drive folder: below its parent folder.
+        /// </summary>
+        private string DrivePath(JObject p_objFile)
+        {
+            JToken objParents = p_objFile["parents"];
+            string strParent = objParents != null && objParents.HasValues ? DrivePath(m_dicFiles[(string)objParents[0]]) : "drive";
+            return Path.Combine(strParent, (string)p_objFile["name"]);
+        }
+
+        /// <summary>
+        /// Stores a folder, or a file with its bytes, in its parent folder when it names one.
+        /// </summary>
+        private JObject CreateFile(string p_strUser, JObject p_objMetadata, byte[] p_arrData)
+        {
+            foreach (JToken objParent in p_objMetadata["parents"] ?? new JArray())
+                FindFile(p_strUser, (string)objParent);
+            JObject objFile = new JObject
+            {
+                ["kind"] = "drive#file",
+                ["id"] = NewId("file-"),
+                ["name"] = (string)p_objMetadata["name"] ?? "Untitled",
+                ["mimeType"] = (string)p_objMetadata["mimeType"] ?? "application/octet-stream",
+                ["parents"] = p_objMetadata["parents"] ?? new JArray()
+            };
+            m_dicFiles[(string)objFile["id"]] = objFile;
+            string strPath = DrivePath(objFile);
+            if (p_arrData == null)
+                Directory.CreateDirectory(Path.Combine(m_strData, p_strUser, strPath));
+            else
+                Store(p_strUser, strPath, p_arrData);
+            objFile["owner"] = p_strUser;
+            objFile["storedAt"] = Path.Combine(m_strData, p_strUser, strPath);
+            Store(p_strUser, Path.Combine("drive-files", objFile["id"] + ".json"), objFile);
+            JObject objAnswer = (JObject)objFile.DeepClone();
+            objAnswer.Remove("owner");
+            objAnswer.Remove("storedAt");
+            return objAnswer;
+        }
+
+        /// <summary>
+        /// Opens a resumable upload session for the file the metadata describes.
+        /// </summary>
+        private JToken StartUpload(Call p_objCall)
+        {
+            if (p_objCall.Request.QueryString["uploadType"] != "resumable")
+                throw new Failure(400, "Only resumable uploads are served");
+            string strUpload = NewId("upload-");
+            m_dicUploads[strUpload] = new JObject { ["user"] = p_objCall.User, ["metadata"] = p_objCall.Body.Length == 0 ? new JObject() : p_objCall.Json };
+            m_dicUploadData[strUpload] = new MemoryStream();
+            p_objCall.Headers["Location"] = m_strRoot + "upload/drive/v3/files?uploadType=resumable&upload_id=" + strUpload;
+            return null;
+        }
+
+        /// <summary>
+        /// Takes the next chunk ("Content-Range: bytes FIRST-LAST/TOTAL"); answers 308 with the
+        /// range received until the last byte is in, then stores the file.
+        /// </summary>
+        private JToken ContinueUpload(Call p_objCall)
+        {
+            string strUpload = p_objCall.Request.QueryString["upload_id"] ?? "";
+            JObject objUpload;
+            if (!m_dicUploads.TryGetValue(strUpload, out objUpload) || (string)objUpload["user"] != p_objCall.User)
+                throw new Failure(404, "No upload session " + strUpload);
+            MemoryStream objData = m_dicUploadData[strUpload];
+            objData.Write(p_objCall.Body, 0, p_objCall.Body.Length);
+            string strTotal = (p_objCall.Request.Headers["Content-Range"] ?? "").Split('/').Last();
+            if (strTotal != "*" && strTotal != "" && long.Parse(strTotal) == objData.Length)
+            {
+                m_dicUploads.Remove(strUpload);
+                m_dicUploadData.Remove(strUpload);
+                return CreateFile(p_objCall.User, (JObject)objUpload["metadata"], objData.ToArray());
+            }
+            p_objCall.Status = 308;
+            if (objData.Length > 0)
+                p_objCall.Headers["Range"] = "bytes=0-" + (objData.Length - 1);
+            return null;
+        }
+
+        /// <summary>
+        /// The v2 view of a file; its link points at the stored copy.
+        /// </summary>
+        private JToken GetFileV2(Call p_objCall)
+        {
+            JObject objFile = FindFile(p_objCall.User, p_objCall["id"]);
+            return new JObject
+            {
+                ["kind"] = "drive#file",
+                ["id"] = objFile["id"],
+                ["title"] = objFile["name"],
+                ["mimeType"] = objFile["mimeType"],
+                ["alternateLink"] = new Uri((string)objFile["storedAt"]).AbsoluteUri
+            };
         }
         #endregion
     }

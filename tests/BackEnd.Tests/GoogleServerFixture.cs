@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using GoogleServer;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SysGappWriter;
 using TORTEZA.SysMessagingItems;
@@ -74,6 +75,15 @@ namespace BackEnd.Tests
         {
             string strFolder = Path.Combine(Data, p_strUser, "gmail", "mail", p_strLabel);
             return Directory.Exists(strFolder) ? Directory.GetFiles(strFolder).Select(File.ReadAllText).ToArray() : new string[0];
+        }
+
+        /// <summary>
+        /// The items the server stored as JSON files in one folder of the user's data.
+        /// </summary>
+        public JObject[] StoredJson(string p_strUser, string p_strFolder)
+        {
+            string strFolder = Path.Combine(Data, p_strUser, p_strFolder);
+            return Directory.Exists(strFolder) ? Directory.GetFiles(strFolder, "*.json").Select(f => (JObject)JToken.ReadFrom(new JsonTextReader(new StringReader(File.ReadAllText(f))) { DateParseHandling = DateParseHandling.None })).ToArray() : new JObject[0];
         }
 
         public static Folder MailFolder(string p_strName)
