@@ -1,6 +1,7 @@
 // Stand-in for Google's servers, for runs and tests on this machine: the sign-in token endpoint,
-// Admin Directory users, Gmail labels and messages, Calendar calendars and events, and Drive
-// files (v3 create and resumable upload, v2 get), on Google's own paths below one loopback root. Each answer comes from what it was sent and has stored; each item it stores is written
+// Admin Directory users, Gmail labels and messages, Calendar calendars and events, Drive files
+// (v3 create and resumable upload, v2 get), and the contacts and groups feeds with contact photos,
+// on Google's own paths below one loopback root. Each answer comes from what it was sent and has stored; each item it stores is written
 // as one file under the data folder, so a person can see what arrived.
 using System;
 using System.Collections.Generic;
@@ -29,6 +30,8 @@ namespace GoogleServer
         private readonly Dictionary<string, JObject> m_dicFiles = new Dictionary<string, JObject>();
         private readonly Dictionary<string, JObject> m_dicUploads = new Dictionary<string, JObject>();
         private readonly Dictionary<string, MemoryStream> m_dicUploadData = new Dictionary<string, MemoryStream>();
+        private readonly Dictionary<string, List<JObject>> m_dicGroups = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> m_setContacts = new HashSet<string>();
         private readonly List<Route> m_lstRoutes = new List<Route>();
         private readonly string m_strRoot;
         private int m_iNextId;
@@ -99,6 +102,10 @@ namespace GoogleServer
             Add("POST", "upload/drive/v3/files", StartUpload);
             Add("PUT", "upload/drive/v3/files", ContinueUpload);
             Add("GET", "drive/v2/files/(?<id>[^/]+)", GetFileV2);
+            Add("GET", "m8/feeds/groups/(?<me>[^/]+)/full", c => new JObject { ["entries"] = new JArray(Groups(c.User)) });
+            Add("POST", "m8/feeds/groups/(?<me>[^/]+)/full", InsertGroup);
+            Add("POST", "m8/feeds/contacts/(?<me>[^/]+)/full", InsertContact);
+            Add("PUT", "m8/feeds/photos/media/(?<me>[^/]+)/(?<id>[^/]+)", SetPhoto);
         }
 
         /// <summary>
@@ -486,6 +493,67 @@ namespace GoogleServer
                 ["mimeType"] = objFile["mimeType"],
                 ["alternateLink"] = new Uri((string)objFile["storedAt"]).AbsoluteUri
             };
+        }
+        #endregion
+
+        #region Contacts
+        private string FeedUri(string p_strUser, string p_strFeed, string p_strId)
+        {
+            return m_strRoot + "m8/feeds/" + p_strFeed + "/" + Uri.EscapeDataString(p_strUser) + "/base/" + p_strId;
+        }
+
+        private List<JObject> Groups(string p_strUser)
+        {
+            List<JObject> lstGroups;
+            if (!m_dicGroups.TryGetValue(p_strUser, out lstGroups))
+            {
+                lstGroups = new List<JObject> { new JObject { ["id"] = FeedUri(p_strUser, "groups", "6"), ["Title"] = "System Group: My Contacts" } };
+                m_dicGroups[p_strUser] = lstGroups;
+            }
+            return lstGroups;
+        }
+
+        private JToken InsertGroup(Call p_objCall)
+        {
+            JObject objGroup = p_objCall.Json;
+            string strTitle = (string)objGroup["Title"];
+            if (string.IsNullOrWhiteSpace(strTitle))
+                throw new Failure(400, "A group needs a title");
+            if (Groups(p_objCall.User).Any(g => (string)g["Title"] == strTitle))
+                throw new Failure(409, "Group " + strTitle + " exists");
+            string strId = NewId("group-");
+            objGroup["id"] = FeedUri(p_objCall.User, "groups", strId);
+            Groups(p_objCall.User).Add(objGroup);
+            Store(p_objCall.User, Path.Combine("contacts", "groups", strId + ".json"), objGroup);
+            return objGroup;
+        }
+
+        /// <summary>
+        /// Stores the contact as sent; each group it joins must be one of the user's groups.
+        /// </summary>
+        private JToken InsertContact(Call p_objCall)
+        {
+            JObject objContact = p_objCall.Json;
+            foreach (JToken objMembership in objContact["GroupMembership"] ?? new JArray())
+            {
+                string strGroup = (string)objMembership["HRef"];
+                if (strGroup != null && !Groups(p_objCall.User).Any(g => (string)g["id"] == strGroup))
+                    throw new Failure(400, "No such group: " + strGroup);
+            }
+            string strId = NewId("contact-");
+            objContact["id"] = FeedUri(p_objCall.User, "contacts", strId);
+            objContact["photoUri"] = m_strRoot + "m8/feeds/photos/media/" + Uri.EscapeDataString(p_objCall.User) + "/" + strId;
+            m_setContacts.Add(p_objCall.User + "/" + strId);
+            Store(p_objCall.User, Path.Combine("contacts", strId + ".json"), objContact);
+            return objContact;
+        }
+
+        private JToken SetPhoto(Call p_objCall)
+        {
+            if (!m_setContacts.Contains(p_objCall.User + "/" + p_objCall["id"]))
+                throw new Failure(404, "No such contact");
+            Store(p_objCall.User, Path.Combine("contacts", p_objCall["id"] + ".photo"), p_objCall.Body);
+            return null;
         }
         #endregion
     }
