@@ -138,9 +138,14 @@ namespace MailMigrationWizard
                 Splash_Screen objForm = new Splash_Screen();
                 objForm.ShowInTaskbar = true;
                 objForm.Show();
-                // Blocks the calling thread for 5000 ms, so the main form is built only after the
-                // splash has been up for that long.
-                Thread.Sleep(5000);
+                // Keeps the splash up for 5000 ms, pumping its messages so it paints, and builds the
+                // main form only after that.
+                Stopwatch objWatch = Stopwatch.StartNew();
+                while (objWatch.ElapsedMilliseconds < 5000)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
                 objForm.Close();
             }
             catch (Exception ex)
@@ -392,6 +397,9 @@ namespace MailMigrationWizard
                 {
                     if (!panel_Main.Controls.Contains(m_objFirstStepUsrCntrl))
                     {
+                        // The later steps are disposed, not only removed, so their handles are freed.
+                        for (int i = panel_Main.Controls.Count - 1; i >= 0; i--)
+                            panel_Main.Controls[i].Dispose();
                         panel_Main.Controls.Clear();
                         panel_Main.Controls.Add(m_objFirstStepUsrCntrl);
                     }
@@ -514,7 +522,10 @@ namespace MailMigrationWizard
             try
             {
                 // Like LaunchApplication, this passes m_IsDemoVersion in. Each click builds a
-                // fresh first step, dropping any state of the old one.
+                // fresh first step, disposing the old one and the steps on the panel.
+                m_objFirstStepUsrCntrl.Dispose();
+                for (int i = panel_Main.Controls.Count - 1; i >= 0; i--)
+                    panel_Main.Controls[i].Dispose();
                 m_objFirstStepUsrCntrl = new UserControls.FirstStepUsrCntrl(this, m_IsDemoVersion);
 
                 m_objFirstStepUsrCntrl.Dock = DockStyle.Fill;

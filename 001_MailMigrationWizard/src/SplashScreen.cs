@@ -5,8 +5,7 @@ using MailMigrationWizard;
 namespace PrinoVex.Gadgets
 {
     /// <summary>
-    /// The start-up splash. Its caller blocks its own thread while the splash is up, so the
-    /// splash paints itself as soon as it is shown.
+    /// The start-up splash.
     /// </summary>
     public class Splash_Screen : Form
     {
@@ -24,16 +23,6 @@ namespace PrinoVex.Gadgets
                 Font = new Font("Segoe UI", 14F, FontStyle.Bold)
             };
             Controls.Add(lbl_Title);
-        }
-
-        protected override void SetVisibleCore(bool value)
-        {
-            base.SetVisibleCore(value);
-            if (value)
-            {
-                Application.DoEvents();
-                Refresh();
-            }
         }
     }
 }
