@@ -91,13 +91,13 @@ namespace SysGappWriter
         [System.Runtime.InteropServices.DllImport("urlmon.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         private static extern System.UInt32 FindMimeFromData
         (
-            uint pBC,
+            IntPtr pBC,
             [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)] string pwzUrl,
             [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPArray)] byte[] pBuffer,
             uint cbSize,
             [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)] string pwzMimeProposed,
             uint dwMimeFlags,
-            out uint ppwzMimeOut,
+            out IntPtr ppwzMimeOut,
             uint dwReserverd
         );
         #endregion
@@ -150,8 +150,8 @@ namespace SysGappWriter
                         m_backgroundWorker.DoWork += new DoWorkEventHandler(backgroundWorker_DoWork);
                         m_backgroundWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
                         m_backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
-                        m_backgroundWorker.RunWorkerAsync(p_objCreateParam);
                         resetEvent.Reset();
+                        m_backgroundWorker.RunWorkerAsync(p_objCreateParam);
                         resetEvent.WaitOne();
                     }
                     catch (System.Exception ex)
@@ -433,6 +433,8 @@ namespace SysGappWriter
 
                 if (p_objFolder.m_FolderType == FolderType.MAIL_FOLDER)
                 {
+                    if (m_MailService == null)
+                        createService(new CreateParams { objGenericMsgItem = new Mail() });
                     if (m_MailService != null)
                     {
                         var labels = m_MailService.Users.Labels.List("me").Execute().Labels;
@@ -624,8 +626,7 @@ namespace SysGappWriter
                     byte[] data = null;
                     data = new byte[fs.Length];
                     fs.Close();
-                    string content = System.IO.File.ReadAllText(p_EMLPath);
-                    data = System.Text.Encoding.UTF8.GetBytes(content);
+                    data = System.IO.File.ReadAllBytes(p_EMLPath);
                     string strMsg = Convert.ToBase64String(data).Replace('+', '-').Replace('/', '_').Replace("=", "");
 
                     var labels = m_MailService.Users.Labels.List("me").Execute().Labels;
@@ -1041,9 +1042,8 @@ namespace SysGappWriter
             }
             try
             {
-                uint mimetype;
-                FindMimeFromData(0, null, buffer, 256, null, 0, out mimetype, 0);
-                IntPtr mimeTypePtr = new IntPtr(mimetype);
+                IntPtr mimeTypePtr;
+                FindMimeFromData(IntPtr.Zero, null, buffer, 256, null, 0, out mimeTypePtr, 0);
                 string mime = Marshal.PtrToStringUni(mimeTypePtr);
                 Marshal.FreeCoTaskMem(mimeTypePtr);
                 return mime;
@@ -1316,8 +1316,8 @@ namespace SysGappWriter
                                 address1.City = p_ContactItemObj.HomeAddressCity;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.HomeAddressCountry) && !string.IsNullOrWhiteSpace(p_ContactItemObj.HomeAddressCountry))
                                 address1.Country = p_ContactItemObj.HomeAddressCountry;
-                            if (!string.IsNullOrEmpty(p_ContactItemObj.HomeAddressCountryCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.HomeAddressCountryCode))
-                                address1.Postcode = p_ContactItemObj.HomeAddressCountryCode;
+                            if (address1.Country == null && !string.IsNullOrEmpty(p_ContactItemObj.HomeAddressCountryCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.HomeAddressCountryCode))
+                                address1.Country = p_ContactItemObj.HomeAddressCountryCode;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.HomeAddressPostalCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.HomeAddressPostalCode))
                                 address1.Postcode = p_ContactItemObj.HomeAddressPostalCode;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.HomeAddressPostOfficeBox) && !string.IsNullOrWhiteSpace(p_ContactItemObj.HomeAddressPostOfficeBox))
@@ -1364,8 +1364,8 @@ namespace SysGappWriter
                                 address1.City = p_ContactItemObj.BusinessAddressCity;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.BusinessAddressCountry) && !string.IsNullOrWhiteSpace(p_ContactItemObj.BusinessAddressCountry))
                                 address1.Country = p_ContactItemObj.BusinessAddressCountry;
-                            if (!string.IsNullOrEmpty(p_ContactItemObj.WorkAddressCountryCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.WorkAddressCountryCode))
-                                address1.Postcode = p_ContactItemObj.WorkAddressCountryCode;
+                            if (address1.Country == null && !string.IsNullOrEmpty(p_ContactItemObj.WorkAddressCountryCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.WorkAddressCountryCode))
+                                address1.Country = p_ContactItemObj.WorkAddressCountryCode;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.BusinessAddressPostalCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.BusinessAddressPostalCode))
                                 address1.Postcode = p_ContactItemObj.BusinessAddressPostalCode;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.BusinessAddressPostOfficeBox) && !string.IsNullOrWhiteSpace(p_ContactItemObj.BusinessAddressPostOfficeBox))
@@ -1412,8 +1412,8 @@ namespace SysGappWriter
                                 address1.City = p_ContactItemObj.OtherAddressCity;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.OtherAddressCountry) && !string.IsNullOrWhiteSpace(p_ContactItemObj.OtherAddressCountry))
                                 address1.Country = p_ContactItemObj.OtherAddressCountry;
-                            if (!string.IsNullOrEmpty(p_ContactItemObj.OtherAddressCountryCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.OtherAddressCountryCode))
-                                address1.Postcode = p_ContactItemObj.OtherAddressCountryCode;
+                            if (address1.Country == null && !string.IsNullOrEmpty(p_ContactItemObj.OtherAddressCountryCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.OtherAddressCountryCode))
+                                address1.Country = p_ContactItemObj.OtherAddressCountryCode;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.OtherAddressPostalCode) && !string.IsNullOrWhiteSpace(p_ContactItemObj.OtherAddressPostalCode))
                                 address1.Postcode = p_ContactItemObj.OtherAddressPostalCode;
                             if (!string.IsNullOrEmpty(p_ContactItemObj.OtherAddressPostOfficeBox) && !string.IsNullOrWhiteSpace(p_ContactItemObj.OtherAddressPostOfficeBox))
@@ -1645,7 +1645,7 @@ namespace SysGappWriter
                             newContact.ContactEntry.UserDefinedFields.Add(userdefiedField);
                         }
 
-                        if (!string.IsNullOrEmpty(p_ContactItemObj.Birthday.ToString()) && !string.IsNullOrWhiteSpace(p_ContactItemObj.Birthday.ToString()))
+                        if (p_ContactItemObj.Birthday != DateTime.MinValue)
                         {
                             Birthday birthday = new Birthday();
                             string yearString = p_ContactItemObj.Birthday.Year.ToString();
@@ -1744,7 +1744,8 @@ namespace SysGappWriter
                                     System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(feedUri);
                                     request.AllowWriteStreamBuffering = true;
                                     request.SendChunked = true;
-                                    cr.Insert<Google.Contacts.Contact>(feedUri, newContact);
+                                    addedContact = cr.Insert<Google.Contacts.Contact>(feedUri, newContact);
+                                    f_itemCreated = true;
                                 }
 
                                 #endregion
@@ -1775,6 +1776,8 @@ namespace SysGappWriter
                                             }
                                             catch (Exception ex)
                                             {
+                                                if (fileStream != null)
+                                                    fileStream.Close();
                                                 m_objLogFile.LogError("GmailEngine", "saveContacts", ex.Message);
                                                 m_objLogFile.LogError("GmailEngine", "saveContacts", ex.StackTrace);
                                             }
@@ -1828,7 +1831,8 @@ namespace SysGappWriter
                                 System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(feedUri1);
                                 request.AllowWriteStreamBuffering = true;
                                 request.SendChunked = true;
-                                cr1.Insert<Google.Contacts.Contact>(feedUri1, newContact);
+                                addedContact = cr1.Insert<Google.Contacts.Contact>(feedUri1, newContact);
+                                f_itemCreated = true;
                             }
 
                             #endregion
@@ -1858,6 +1862,8 @@ namespace SysGappWriter
                                         }
                                         catch (Exception ex)
                                         {
+                                            if (fileStream1 != null)
+                                                fileStream1.Close();
                                             m_objLogFile.LogError("GmailEngine", "saveContacts", ex.Message);
                                             m_objLogFile.LogError("GmailEngine", "saveContacts", ex.StackTrace);
                                         }
@@ -1937,6 +1943,9 @@ namespace SysGappWriter
                         {
                             p_AppointmentItem.TimeZone = "Asia/Kolkata";
                         }
+                        string strIanaZone;
+                        if (TimeZoneConverter.TZConvert.TryWindowsToIana(p_AppointmentItem.TimeZone, out strIanaZone))
+                            p_AppointmentItem.TimeZone = strIanaZone;
                         Calendar c = null;
                         if (obj_addedCal == null || Folder_Path != p_AppointmentItem.FolderPath)
                         {

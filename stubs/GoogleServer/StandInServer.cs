@@ -361,10 +361,20 @@ namespace GoogleServer
         private JToken InsertCalendar(Call p_objCall)
         {
             JObject objCalendar = p_objCall.Json;
+            CheckTimeZone(objCalendar["timeZone"]);
             objCalendar["id"] = NewId("cal-") + "@group.calendar.google.com";
             m_dicCalendars[p_objCall.User + "/" + objCalendar["id"]] = objCalendar;
             Store(p_objCall.User, Path.Combine("calendar", objCalendar["id"] + ".json"), objCalendar);
             return objCalendar;
+        }
+
+        /// <summary>
+        /// As Google does, takes only IANA time zone names.
+        /// </summary>
+        private static void CheckTimeZone(JToken p_objZone)
+        {
+            if (p_objZone != null && !TimeZoneConverter.TZConvert.KnownIanaTimeZoneNames.Contains((string)p_objZone))
+                throw new Failure(400, "Invalid time zone definition: " + p_objZone);
         }
 
         private JObject FindCalendar(string p_strUser, string p_strId)
@@ -383,6 +393,8 @@ namespace GoogleServer
         {
             string strCalendar = (string)FindCalendar(p_objCall.User, p_objCall["cal"])["id"];
             JObject objEvent = p_objCall.Json;
+            CheckTimeZone(objEvent.SelectToken("start.timeZone"));
+            CheckTimeZone(objEvent.SelectToken("end.timeZone"));
             objEvent["id"] = NewId("evt-");
             if (p_objCall.Request.QueryString["supportsAttachments"] != "true")
                 objEvent.Remove("attachments");

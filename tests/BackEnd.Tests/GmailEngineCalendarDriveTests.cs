@@ -84,7 +84,9 @@ namespace BackEnd.Tests
             objSecond.Organizer = "Ann Lee/Sales";
             Assert.True(Add(objEngine, Meeting("Team standup", "Team")));
             Assert.True(Add(objEngine, objSecond));
-            Assert.True(Add(objEngine, Meeting("Travel", "Travel")));
+            AppointmentItem objTravel = Meeting("Travel", "Travel");
+            objTravel.TimeZone = "Pacific Standard Time";
+            Assert.True(Add(objEngine, objTravel));
 
             JObject[] arrTeam = EventsOfCalendar("Team standup");
             Assert.Equal(new[] { "Team lunch", "Team standup" }, arrTeam.Select(e => (string)e["summary"]).OrderBy(n => n));
@@ -92,7 +94,8 @@ namespace BackEnd.Tests
             Assert.Null(objLunch["recurrence"]);
             Assert.Null(objLunch["organizer"]);
             Assert.Equal("plain Team lunch", (string)objLunch["description"]);
-            Assert.Equal("Travel", (string)Assert.Single(EventsOfCalendar("Travel"))["summary"]);
+            JObject objTravelEvent = Assert.Single(EventsOfCalendar("Travel"));
+            Assert.Equal("Travel|America/Los_Angeles", objTravelEvent["summary"] + "|" + objTravelEvent["start"]["timeZone"]);
         }
 
         [Fact]

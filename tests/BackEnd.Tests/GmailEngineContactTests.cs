@@ -81,6 +81,7 @@ namespace BackEnd.Tests
 
             string strFamily = (string)Assert.Single(Groups(GoogleServerFixture.ALICE, "Family"))["id"];
             Assert.Equal(strFamily, (string)Stored(GoogleServerFixture.ALICE, "Ravi")["GroupMembership"][0]["HRef"]);
+            Assert.Null((string)Stored(GoogleServerFixture.ALICE, "Ravi")["ContactEntry"]["Birthday"]);
             Assert.Equal(strFamily, (string)Stored(GoogleServerFixture.ALICE, "Sita")["GroupMembership"][0]["HRef"]);
             Assert.Equal("{\\rtf1 notes}", (string)Stored(GoogleServerFixture.ALICE, "Sita")["Content"]);
             Assert.EndsWith("/base/6", (string)Stored(GoogleServerFixture.ALICE, "Lone")["GroupMembership"][0]["HRef"]);
