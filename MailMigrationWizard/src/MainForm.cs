@@ -104,7 +104,7 @@ namespace MailMigrationWizard
                 // A missing "IsFirstRun" key throws here. The catch below logs it, so registration
                 // is skipped, but the first step control is already on the panel.
                 string IsFirstRun = ConfigurationManager.AppSettings["IsFirstRun"].ToUpper();
-                if (IsFirstRun.ToUpper() == "TRUE".ToUpper())
+                if (IsFirstRun == "TRUE")
                 {
                     //Configuration operation
                     registerDll();
@@ -163,7 +163,6 @@ namespace MailMigrationWizard
         {
             PrinoVexInternalLib.LotusNotesReader objLNReader;
             CHILKATMAILLib2.ChilkatEmail2 objChilkatEmail;
-            Exception ex;
             try
             {
                 #region
@@ -175,9 +174,8 @@ namespace MailMigrationWizard
                     objLNReader = new PrinoVexInternalLib.LotusNotesReaderClass();
                     m_objLogFile.Error(CLASS_NAME + "->registerDll() ============= log1 ");
                 }
-                catch (Exception exNet)
+                catch (Exception)
                 {
-                    ex = exNet;
                 }
                 //If object is null, register it
                 if (objLNReader == null)
@@ -185,9 +183,9 @@ namespace MailMigrationWizard
                     // Registry.GetValue returns null when the key or value is absent. With no
                     // Notes path nothing is copied or registered.
                     object objLotusPath = Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Lotus\\Notes\\", "Path", null);
-                    if ((objLotusPath) != null)
+                    if (objLotusPath != null)
                     {
-                        bool blnRegister = RegisterLNCOM((objLotusPath).ToString());
+                        RegisterLNCOM(objLotusPath.ToString());
                         m_objLogFile.Error(CLASS_NAME + "->registerDll() ============= log2 ");
                     }
                 }
@@ -198,9 +196,8 @@ namespace MailMigrationWizard
                     objChilkatEmail = new CHILKATMAILLib2.ChilkatEmail2();
                     m_objLogFile.Error(CLASS_NAME + "->registerDll() ============= log3 ");
                 }
-                catch (Exception exNet)
+                catch (Exception)
                 {
-                    ex = exNet;
                 }
                 //If object is null, register it
                 if (objChilkatEmail == null)
@@ -208,20 +205,19 @@ namespace MailMigrationWizard
                     m_objLogFile.Error(CLASS_NAME + "->registerDll() ============= log20 ");
                     // The Chilkat DLL is registered from the application folder, not the Notes
                     // folder.
-                    object objAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                    if ((objAppPath) != null)
+                    string strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                    if (strAppPath != null)
                     {
                         m_objLogFile.Error(CLASS_NAME + "->registerDll() ============= log21 ");
-                        bool blnRegister = RegisterChilkat((objAppPath).ToString());
+                        RegisterChilkat(strAppPath);
                         m_objLogFile.Error(CLASS_NAME + "->registerDll() ============= log22 ");
                     }
                 }
 
                 #endregion
             }
-            catch (Exception exNet)
+            catch (Exception ex)
             {
-                ex = exNet;
                 m_objLogFile.Error(CLASS_NAME + "->registerDll()", ex);
             }
         }
@@ -234,7 +230,6 @@ namespace MailMigrationWizard
         private bool RegisterChilkat(string p_chilkatPath)
         {
             #region
-            string strStatus = "";
             bool blnRegister = false;
             try
             {
@@ -409,25 +404,24 @@ namespace MailMigrationWizard
                 else
                 {
                     // Deleting Temp recursively removes everything the wizard left there.
-                    string strTempFolderrPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp";
-                    if (Directory.Exists(strTempFolderrPath))
-                        Directory.Delete(strTempFolderrPath, true);
+                    string strTempFolderPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Temp";
+                    if (Directory.Exists(strTempFolderPath))
+                        Directory.Delete(strTempFolderPath, true);
 
                     // The name is read before Dispose, while the form is still usable.
-                    string p_strName = Assembly.GetExecutingAssembly().GetName().Name;
+                    string strName = Assembly.GetExecutingAssembly().GetName().Name;
                     base.Dispose();
-                    Util.FindAndKillProcess(p_strName);
+                    Util.FindAndKillProcess(strName);
                 }
 
                 // Every process with this name is killed, this one included, so nothing after the
                 // loop is certain to run.
-                Process[] p_arrProcess = Process.GetProcessesByName("LotusNotestoGoogleApps");
-                p_arrProcess = Process.GetProcessesByName("LotusNotestoGoogleApps");
-                foreach (Process p_objProcess in p_arrProcess)
+                Process[] arrProcess = Process.GetProcessesByName("LotusNotestoGoogleApps");
+                foreach (Process objProcess in arrProcess)
                 {
-                    if (p_objProcess.ProcessName == "LotusNotestoGoogleApps")
+                    if (objProcess.ProcessName == "LotusNotestoGoogleApps")
                     {
-                        p_objProcess.Kill();
+                        objProcess.Kill();
                     }
                 }
             }
@@ -595,7 +589,7 @@ namespace MailMigrationWizard
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error(CLASS_NAME + "->BuyToolStripBtn_Click(): ", ex);
+                m_objLogFile.Error(CLASS_NAME + "->btn_Support_Click(): ", ex);
             }
         }
 
@@ -607,7 +601,7 @@ namespace MailMigrationWizard
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error(CLASS_NAME + "->BuyToolStripBtn_Click(): ", ex);
+                m_objLogFile.Error(CLASS_NAME + "->supportToolStripMenuItem_Click(): ", ex);
             }
         }
 
@@ -619,7 +613,7 @@ namespace MailMigrationWizard
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error(CLASS_NAME + "->BuyToolStripBtn_Click(): ", ex);
+                m_objLogFile.Error(CLASS_NAME + "->btn_Support_Click_1(): ", ex);
             }
         }
         #endregion
