@@ -98,7 +98,7 @@ namespace SysGappWriter
             [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)] string pwzMimeProposed,
             uint dwMimeFlags,
             out IntPtr ppwzMimeOut,
-            uint dwReserverd
+            uint dwReserved
         );
         #endregion
 
@@ -285,20 +285,20 @@ namespace SysGappWriter
         {
             try
             {
-                CreateMailboxWriterParams p_objUser = (CreateMailboxWriterParams)e.Argument;
-                if (p_objUser.AdminId != null && p_objUser.AdminId != "")
+                CreateMailboxWriterParams objUser = (CreateMailboxWriterParams)e.Argument;
+                if (objUser.AdminId != null && objUser.AdminId != "")
                 {
-                    m_DirService = CreateDirectoryService(p_objUser);
-                    bool returnReault = validateDomainUser(p_objUser);
+                    m_DirService = CreateDirectoryService(objUser);
+                    validateDomainUser(objUser);
                     isDomain = true;
-                    m_domainUser = p_objUser.UserId;
+                    m_domainUser = objUser.UserId;
                     certificate = new X509Certificate2(SERVICE_ACCOUNT_PKCS12_FILE_PATH, "notasecret", X509KeyStorageFlags.Exportable);
-                    String FilePath = p_objUser.tokenPath + @"\" + p_objUser.UserId.Substring(0, p_objUser.UserId.LastIndexOf('@'));
+                    String FilePath = objUser.tokenPath + @"\" + objUser.UserId.Substring(0, objUser.UserId.LastIndexOf('@'));
                     m_credential = new ServiceAccountCredential(new ServiceAccountCredential
                         .Initializer("YOUR_SERVICE_ACCOUNT@your-project.iam.gserviceaccount.com")
                     {
                         HttpClientFactory = m_objHttpFactory,
-                        User = p_objUser.UserId,
+                        User = objUser.UserId,
                         Scopes = new[]
                         {
                             "https://mail.google.com/"
@@ -311,7 +311,7 @@ namespace SysGappWriter
                 else
                 {
                     isDomain = false;
-                    String FilePath = p_objUser.tokenPath + @"\" + p_objUser.UserId.Substring(0, p_objUser.UserId.LastIndexOf('@'));
+                    String FilePath = objUser.tokenPath + @"\" + objUser.UserId.Substring(0, objUser.UserId.LastIndexOf('@'));
 
                     var clientSecrets = new ClientSecrets
                     {
@@ -327,7 +327,7 @@ namespace SysGappWriter
                     };
 
 
-                    m_credential = GoogleWebAuthorizationBroker.AuthorizeAsync(new Google.Apis.Auth.OAuth2.Flows.GoogleAuthorizationCodeFlow.Initializer { ClientSecrets = clientSecrets, HttpClientFactory = m_objHttpFactory }, m_Scopes, p_objUser.UserId, CancellationToken.None, new FileDataStore(FilePath, true)).Result;
+                    m_credential = GoogleWebAuthorizationBroker.AuthorizeAsync(new Google.Apis.Auth.OAuth2.Flows.GoogleAuthorizationCodeFlow.Initializer { ClientSecrets = clientSecrets, HttpClientFactory = m_objHttpFactory }, m_Scopes, objUser.UserId, CancellationToken.None, new FileDataStore(FilePath, true)).Result;
                     if (m_credential != null)
                     {
                         bool returnResult = ((UserCredential)m_credential).RefreshTokenAsync(CancellationToken.None).Result;
@@ -385,11 +385,9 @@ namespace SysGappWriter
                 {
                     string FolderPath = p_objFolder.m_folderPath;
 
-                    MailManipulator mailMan = new MailManipulator();
-
-                    Mail p_sysEmail = (Mail)p_objParams.objGenericMsgItem;
+                    Mail objMailSys = (Mail)p_objParams.objGenericMsgItem;
                     string fileEMLPath = f_itemInfo.EmlPath;
-                    string EMLParent = p_sysEmail.Parent;
+                    string EMLParent = objMailSys.Parent;
 
                     Add(ref BRes, ref FolderPath, p_objParams.objGenericMsgItem, ref f_itemInfo);
 
@@ -489,7 +487,7 @@ namespace SysGappWriter
                                 AppointmentItem objAppointmentItemSys = (AppointmentItem)(p_objParams.objGenericMsgItem);
                                 if (m_CalService == null)
                                 {
-                                    bool stsCal = createService(p_objParams);
+                                    createService(p_objParams);
                                 }
                                 BRes = SaveAppointment(objAppointmentItemSys, ParentPath, FolderType.CALENDER_FOLDER);
                                 objInfo.Subject = objAppointmentItemSys.Subject;
@@ -500,8 +498,8 @@ namespace SysGappWriter
                             }
                         case IPMClassType.CONTACT:
                             {
-                                ContactItem p_Contact = (ContactItem)(p_objParams.objGenericMsgItem);
-                                BRes = saveContacts(p_Contact, ParentPath, FolderType.CONTACT_FOLDER);
+                                ContactItem objContact = (ContactItem)(p_objParams.objGenericMsgItem);
+                                BRes = saveContacts(objContact, ParentPath, FolderType.CONTACT_FOLDER);
                                 objInfo.Type = ItemType.ContactItem;
 
                                 break;
@@ -537,7 +535,7 @@ namespace SysGappWriter
                             {
                                 DocumentItem objDocumentItemSys = (DocumentItem)p_objParams.objGenericMsgItem;
 
-                                string ctrFolderId = saveFileToDrive("", "");
+                                saveFileToDrive("", "");
 
                                 break;
                             }
@@ -623,10 +621,8 @@ namespace SysGappWriter
                 try
                 {
                     FileStream fs = new FileStream(p_EMLPath, FileMode.Open, FileAccess.ReadWrite);
-                    byte[] data = null;
-                    data = new byte[fs.Length];
                     fs.Close();
-                    data = System.IO.File.ReadAllBytes(p_EMLPath);
+                    byte[] data = System.IO.File.ReadAllBytes(p_EMLPath);
                     string strMsg = Convert.ToBase64String(data).Replace('+', '-').Replace('/', '_').Replace("=", "");
 
                     var labels = m_MailService.Users.Labels.List("me").Execute().Labels;
@@ -807,16 +803,14 @@ namespace SysGappWriter
                         var labelsRequest = m_MailService.Users.Labels;
                         var labelsListRequest = labelsRequest.List("me");
                         var lblsList = labelsListRequest.Execute().Labels;
-                        var finalLabel = new Label();
-                        finalLabel = newLabel;
+                        var finalLabel = newLabel;
                         string str = null;
                         foreach (string smallpath in succpath)
                         {
                             try
                             {
                                 finalLabel = new Label();
-                                string foundID = null;
-                                foundID = getLabelId(lblsList, processpath);
+                                string foundID = getLabelId(lblsList, processpath);
                                 if (foundID != null)
                                 {
                                     finalLabel = p_MailService.Users.Labels.Get("me", foundID).Execute();
@@ -937,7 +931,7 @@ namespace SysGappWriter
                         DirectoryInfo dirObj = new DirectoryInfo(FolderPath);
                         foreach (FileInfo flInfo in dirObj.GetFiles())
                         {
-                            string response = saveFileToDrive(flInfo.FullName, retFolderId);
+                            saveFileToDrive(flInfo.FullName, retFolderId);
                         }
                         bRet = true;
                     }
@@ -995,8 +989,8 @@ namespace SysGappWriter
                         payload.Parents = new List<string>(1);
                         payload.Parents.Add(FolderId);
                     }
-                    var byteArraya = System.IO.File.ReadAllBytes(fileName);
-                    MemoryStream stream = new MemoryStream(byteArraya);
+                    var byteArray = System.IO.File.ReadAllBytes(fileName);
+                    MemoryStream stream = new MemoryStream(byteArray);
                     try
                     {
                         Google.Apis.Drive.v3.FilesResource.CreateMediaUpload request = m_DriveSer.Files.Create(payload, stream, payload.MimeType);
@@ -1065,7 +1059,6 @@ namespace SysGappWriter
             {
                 string ext = Path.GetExtension(fileName).ToLower();
                 Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext);
-                object ojcij = regKey.GetValue("Content Type");
                 if (regKey != null && regKey.GetValue("Content Type") != null)
                     mimeType = regKey.GetValue("Content Type").ToString();
             }
@@ -1442,8 +1435,7 @@ namespace SysGappWriter
                     {
                         if (!string.IsNullOrEmpty(p_ContactItemObj.Email1Address) && !string.IsNullOrWhiteSpace(p_ContactItemObj.Email1Address))
                         {
-                            string[] strArr = new string[2];
-                            strArr = p_ContactItemObj.Email1Address.Split(new char[] { ';' });
+                            string[] strArr = p_ContactItemObj.Email1Address.Split(new char[] { ';' });
                             if (!string.IsNullOrWhiteSpace(strArr[0]) && strArr.Length > 1 && !string.IsNullOrWhiteSpace(strArr[1]))
                             {
                                 newContact.Emails.Add(new EMail
@@ -1478,8 +1470,7 @@ namespace SysGappWriter
 
                         if (!string.IsNullOrEmpty(p_ContactItemObj.Email2Address) && !string.IsNullOrWhiteSpace(p_ContactItemObj.Email2Address))
                         {
-                            string[] strArr = new string[2];
-                            strArr = p_ContactItemObj.Email2Address.Split(new char[] { ';' });
+                            string[] strArr = p_ContactItemObj.Email2Address.Split(new char[] { ';' });
                             if (!string.IsNullOrWhiteSpace(strArr[0]) && strArr.Length > 1 && !string.IsNullOrWhiteSpace(strArr[1]))
                             {
                                 newContact.Emails.Add(new EMail
@@ -1756,16 +1747,15 @@ namespace SysGappWriter
                                 {
                                     if (p_ContactItemObj.Attachments.Count > 0)
                                     {
-                                        foreach (object itratt in p_ContactItemObj.Attachments)
+                                        foreach (Attachment objattitr in p_ContactItemObj.Attachments)
                                         {
-                                            Attachment objattitr = (Attachment)itratt;
                                             try
                                             {
 
                                                 if (objattitr.AttachmentContactPhoto)
                                                 {
                                                     byte[] fileContents = System.IO.File.ReadAllBytes(objattitr.PathName);
-                                                    string editPhotoLink = ((Google.GData.Client.Entry)addedContact).Id;
+                                                    string editPhotoLink = addedContact.Id;
                                                     Uri postUri = new Uri(editPhotoLink);
                                                     fileStream = System.IO.File.OpenRead(objattitr.PathName);
                                                     cr.SetPhoto(addedContact, fileStream);
@@ -1842,16 +1832,15 @@ namespace SysGappWriter
                             {
                                 if (p_ContactItemObj.Attachments.Count > 0)
                                 {
-                                    foreach (object itratt in p_ContactItemObj.Attachments)
+                                    foreach (Attachment objattitr in p_ContactItemObj.Attachments)
                                     {
-                                        Attachment objattitr = (Attachment)itratt;
                                         try
                                         {
 
                                             if (objattitr.AttachmentContactPhoto)
                                             {
                                                 byte[] fileContents = System.IO.File.ReadAllBytes(objattitr.PathName);
-                                                string editPhotoLink = ((Google.GData.Client.Entry)addedContact).Id;
+                                                string editPhotoLink = addedContact.Id;
                                                 Uri postUri = new Uri(editPhotoLink);
                                                 fileStream1 = System.IO.File.OpenRead(objattitr.PathName);
                                                 cr1.SetPhoto(addedContact, fileStream1);
@@ -1951,7 +1940,6 @@ namespace SysGappWriter
                         {
                             newCal.TimeZone = p_AppointmentItem.TimeZone;
                             newCal.Summary = p_AppointmentItem.Subject;
-                            c = new Calendar();
                             c = m_CalService.Calendars.Insert(newCal).Execute();
                             Folder_Path = p_AppointmentItem.FolderPath;
                             obj_addedCal = c.Id;
@@ -2082,8 +2070,7 @@ namespace SysGappWriter
                                 {
                                     var docId = saveFileToDrive(attItr.PathName, null);
                                     createV2DriveService();
-                                    Google.Apis.Drive.v2.Data.File createdFile = null;
-                                    createdFile = m_V2DriveService.Files.Get(docId).Execute();
+                                    Google.Apis.Drive.v2.Data.File createdFile = m_V2DriveService.Files.Get(docId).Execute();
                                     var attachment1 = new Google.Apis.Calendar.v3.Data.EventAttachment();
                                     attachment1.Title = createdFile.Title;
                                     attachment1.MimeType = createdFile.MimeType;
